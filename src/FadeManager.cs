@@ -7,6 +7,11 @@ public class FadeManager : SingletonMonoBehaviour<FadeManager>
     private float fadeAlpha;
     private bool isFading;
 
+    void Start()
+    {
+        blackTexture = new Texture2D(1, 1);
+    }
+
     public void OnGUI()
     {   
         // フェード中は現在の透明度で黒テクスチャを描画

@@ -143,7 +143,8 @@ public class MainController : MonoBehaviour {
     /// </summary>
     public int end;
     /// <summary>
-    /// 0 or 1. Only toggled by the skip button here.
+    /// 0 or 1, toggled by the skip button. While 1, Update advances the running event a page a
+    /// frame until its choices.
     /// </summary>
     public int SkipState;
 
@@ -204,6 +205,7 @@ public class MainController : MonoBehaviour {
                 menu = false;
             }
         }
+        if (SkipState == 1 && storyon > 0 && GetComponent<StoryScript>().storytext[storypage] != "") { AdvanceStory(); }
         if (GetComponent<data>().sthdr6b[6] == 0) {
             // From day 3, during hours 0-9, this forces event 60 once. Jumping to hour 10 moves
             // the clock past the window.
@@ -658,7 +660,7 @@ public class MainController : MonoBehaviour {
                                     if (EnemyIds[bt - 1] > 0) {
                                         enemyb(bt - 1);
                                         toggle = 1;
-                                        bturn += 3;
+                                        bturn += 4;
                                     }
                                 }
                             }
