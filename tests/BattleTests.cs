@@ -15,8 +15,7 @@ public class BattleTests : Play
         Main.catk = 100;
         Touch("enemy");
         Assert.Equal(1, Main.battleon);
-        Log();
-        Log();
+        Turn();
         Assert.Contains("スライム\nHP:38|", Screen());
         Attack(1);
         Attack(2);
@@ -44,8 +43,7 @@ public class BattleTests : Play
     public void FleeingCostsFiveHp()
     {
         Touch("enemy");
-        Log();
-        Log();
+        Turn();
         int hp = Main.CharHp;
         Click("逃げる");
         Click("決定");
@@ -59,8 +57,7 @@ public class BattleTests : Play
         Main.cmagic[2] = 1;
         Main.cmagic[8] = 1;
         Touch("enemy");
-        Log();
-        Log();
+        Turn();
         Click("魔法スキル");
         Assert.True(Shown("MPが足りません"));
         Assert.False(Shown("フォールスター"));
@@ -76,8 +73,7 @@ public class BattleTests : Play
     {
         Main.itemno[61] = 1;
         Touch("enemy");
-        Log();
-        Log();
+        Turn();
         Main.CharHp = 10;
         Click("アイテム");
         Click("薬草");

@@ -85,13 +85,18 @@ public abstract class Play
         Host.Run(2);
     }
 
-    // Clicks the log until the player's turn, then attacks enemy slot n.
-    protected static void Attack(int n)
+    // Clicks the log until the player's turn.
+    protected static void Turn()
     {
         for (int i = 0; i < 10 && !Shown("標的を選んでください"); i++)
         {
             Log();
         }
+    }
+
+    protected static void Attack(int n)
+    {
+        Turn();
         Click("", n - 1);
     }
 
