@@ -104,7 +104,7 @@ namespace UnityEngine
             buttons.Clear();
             foreach (MonoBehaviour b in Behaviours())
             {
-                if (b.started)
+                if (b != null && b.started)
                 {
                     Call(b, "OnGUI");
                 }
@@ -139,16 +139,15 @@ namespace UnityEngine
         }
 
         // As in Unity, an exception in a script is logged and the frame goes on.
-        internal static object Invoke(MethodInfo method, object target, params object[] args)
+        internal static void Invoke(MethodInfo method, object target, params object[] args)
         {
             try
             {
-                return method.Invoke(target, args);
+                method.Invoke(target, args);
             }
             catch (TargetInvocationException e)
             {
                 Debug.LogError(e.InnerException);
-                return null;
             }
         }
 
