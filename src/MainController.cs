@@ -144,7 +144,7 @@ public class MainController : MonoBehaviour {
     public int end;
     /// <summary>
     /// 0 or 1, toggled by the skip button. While 1, Update advances the running event a page a
-    /// frame until its choices.
+    /// frame, and sets it back to 0 at the event's choices or its end.
     /// </summary>
     public int SkipState;
 
@@ -206,6 +206,8 @@ public class MainController : MonoBehaviour {
             }
         }
         if (SkipState == 1 && storyon > 0 && GetComponent<StoryScript>().storytext[storypage] != "") { AdvanceStory(); }
+        // The skip belongs to the running event: it ends at the event's choices or its end.
+        if (storyon == 0 || GetComponent<StoryScript>().storytext[storypage] == "") { SkipState = 0; }
         if (GetComponent<data>().sthdr6b[6] == 0) {
             // From day 3, during hours 0-9, this forces event 60 once. Jumping to hour 10 moves
             // the clock past the window.

@@ -73,8 +73,12 @@ public class FieldTests : Play
         Host.Run(2);
         Assert.True(Shown("案内してもらう") && Shown("一人で見て回る"));
         Assert.Equal(1, Main.storyon);
+        // The skip ended with the opening: the choice's event waits for a click.
         Click("案内してもらう");
+        Host.Run(2);
         Assert.Equal(1, Main.storyc[2]);
+        Assert.Equal(2, Main.storyon);
+        Click("「じゃあ、ついてきて！」 学園の中を案内してもらった。");
         Assert.Equal(0, Main.storyon);
         Assert.Equal(0, Main.PlayerObject.GetComponent<mains>().storyon);
     }
