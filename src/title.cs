@@ -190,6 +190,8 @@ public class title : MonoBehaviour
                     PlayerPrefs.SetString("sls2", "");
                     PlayerPrefs.SetString("sls3", "");
                     PlayerPrefs.SetString("sls4", "");
+                    PlayerPrefs.SetString("sls5", "");
+                    PlayerPrefs.SetString("sls6", "");
 
                 }
                 if (GUI.Button(new Rect(850 * ScaleX, 450 * ScaleY, 100 * ScaleX, 90 * ScaleY), "キャンセル\ncancel", buttonStyle))
