@@ -44,6 +44,8 @@ public static class Scenes
         // Aimed the way the player first faces, to the right.
         walker.shot.AddComponent<Shot>().m_velocity = new Vector3(0.2f, 0, 0);
         mc.PlayerObject = player;
+        // The accessory list opens on the robes page.
+        mc.MenuSubPage = 1;
 
         mc.music = Sounds("music", 9);
         mc.SoundEffects = Sounds("se", 13);

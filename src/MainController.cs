@@ -332,6 +332,8 @@ public class MainController : MonoBehaviour {
                             itemno[csoubi[i]] += 1;
                             csoubi[i] = 0;
                         }
+                        LoadCharacterStats();
+                        csteup();
                     }
                     if (MenuSubIndex == 1) {
                         for (int i = 1; i < 6; i++) {

@@ -31,10 +31,14 @@ public class FieldTests : Play
     public void EquippingAWeaponRaisesAtk()
     {
         Save(1, 12, 1);
-        PlayerPrefs.SetString("sls3", Fields(131, 2));
+        PlayerPrefs.SetString("sls3", Fields(131, 2, 11));
         Load("main");
         Click("メニュー開く（ESC）");
         Click("装備");
+        // The accessories open on the robes, not the weapons.
+        Click("装飾1変更");
+        Assert.True(Shown("布のローブ"));
+        Assert.False(Shown("樫の杖"));
         Click("武器変更");
         // The first is the menu's 装備.
         Click("装備", 1);
@@ -44,6 +48,7 @@ public class FieldTests : Play
         Click("装備外す");
         Assert.Equal(0, Main.csoubi[1]);
         Assert.Equal(1, Main.itemno[2]);
+        Assert.Contains("ATK:10", Screen());
     }
 
     [Fact]
