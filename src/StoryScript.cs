@@ -128,10 +128,11 @@ public class StoryScript : MonoBehaviour
             return;
         }
         MainController mc = GetComponent<MainController>();
-        // The story battle: MainController plays event 51 on a win.
+        // The story battle, with a poisoning and a binding enemy: MainController plays event 51
+        // on a win.
         if (m == 50)
         {
-            mc.enemyon(3, 0, 0, 0, 0);
+            mc.enemyon(3, 21, 23, 0, 0);
             mc.end = 51;
         }
         // The day limit leads to the final battle, and MainController then to event 62.

@@ -87,12 +87,24 @@ public class BattleTests : Play
     public void StoryBattleWinPlaysEvent51()
     {
         Main.catk = 100;
+        Main.itemno[67] = 1;
         Touch("event50");
         Click("物陰から魔物が飛び出してきた！");
         Click("「戦うしかない！」");
         Assert.Equal(51, Main.end);
-        Assert.Equal(3, Main.EnemyIds[1]);
+        Assert.Equal(new[] { 3, 21, 23 }, new[] { Main.EnemyIds[1], Main.EnemyIds[2], Main.EnemyIds[3] });
         Attack(1);
+        // Rolls below 30 poison the player and below 50 bind them; 万能薬 clears either.
+        Random.Source = new Rolls(15);
+        Turn();
+        Assert.Contains("状態:スリップ", Screen());
+        Click("アイテム");
+        Click("万能薬");
+        Click("使用する");
+        Assert.Equal(0, Main.cjoutai1);
+        Random.Source = new Rolls(50);
+        Attack(2);
+        Attack(3);
         Log();
         Assert.Equal(51, Main.storyon);
         Assert.True(Shown("「すごい！ 魔物を追い払ったんだね！」"));
