@@ -898,7 +898,8 @@ public class MainController : MonoBehaviour {
             m_particleSystem[0].transform.position = new Vector3(PlayerObject.transform.position.x, PlayerObject.transform.position.y + 1.5f, 0);
             EnemyHp[m] -= (catk + catkup);
             btext = btext + GetComponent<charaste>().ename[EnemyIds[m]] + "に攻撃！" + (catk + catkup) + "のダメージ！！";
-            if (EnemyHp[m] <= 0) {
+            // A slot already emptied pays nothing again, whatever HP it was left with.
+            if (EnemyIds[m] > 0 && EnemyHp[m] <= 0) {
                 // The reward is counted when the enemy dies, before the victory check.
                 getexp += exp[m];
                 Destroy(EnemyObjects[m]);

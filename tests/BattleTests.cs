@@ -18,6 +18,8 @@ public class BattleTests : Play
         Turn();
         Assert.Contains("スライム\nHP:38|", Screen());
         Attack(1);
+        // The emptied slot pays nothing when it is hit again.
+        Attack(1);
         Attack(2);
         Assert.Contains("勝利しました！\n資金18獲得しました！", Screen());
         Log();
