@@ -1070,6 +1070,18 @@ public class MainController : MonoBehaviour {
             // counter reaches 0.
             EnemyHp[m] -= (catk + catkup); ejoutait[m]--;
             if (ejoutait[m] <= 0) { ejoutai1[m] = 0; }
+            // A tick that brings the enemy to 0 HP defeats it as an attack would, before it acts.
+            if (EnemyHp[m] <= 0) {
+                btext = GetComponent<charaste>().ename[EnemyIds[m]] + m + "は倒れた！";
+                getexp += exp[m];
+                Destroy(EnemyObjects[m]);
+                EnemyIds[m] = 0;
+                if (EnemyIds[1] == 0 && EnemyIds[2] == 0 && EnemyIds[3] == 0 && EnemyIds[4] == 0) {
+                    if (GetComponent<data>().sthdr6b[7] > 0) { getexp *= 10; }
+                    btext2 = "勝利しました！"; musicons2();
+                }
+                return;
+            }
         }
         if (ejoutai1[m] == 3) {
             ejoutait[m]--;

@@ -70,6 +70,14 @@ public class RuleTests : Play
         Main.enemyb(2);
         Assert.Equal(hp, Main.CharHp);
         Assert.Equal("スライムは動けない！", Main.btext);
+
+        // A poison tick that takes the last enemy to 0 HP defeats it before it acts.
+        Main.EnemyIds[2] = 0;
+        Main.EnemyHp[1] = 10;
+        Main.enemyb(1);
+        Assert.Equal(hp, Main.CharHp);
+        Assert.Equal(new[] { 0, 10 }, new[] { Main.EnemyIds[1], (int)Main.getexp });
+        Assert.Equal("勝利しました！", Main.btext2);
     }
 
     [Fact]
