@@ -1196,6 +1196,7 @@ public class MainController : MonoBehaviour {
                         btext = GetComponent<charaste>().ename[EnemyIds[m]] + m + "はスリップクレイドルの魔法を使った！" + (eatk[m] + eatkup[m] - (cdef + cdefup)) + "のダメージ！！";
                     }
                     int b = 0;
+                    b = Random.Range(0, 100);
                     for (int a = 2; a < 6; a++) {
                         if (csoubi[a] == 51) {
                             for (int c = 1; c < 5; c++) {
@@ -1203,7 +1204,6 @@ public class MainController : MonoBehaviour {
                             }
                         }
                     }
-                    b = Random.Range(0, 100);
                     if (b < 50) {
                         cjoutai1 = 3;
                     }
@@ -1217,6 +1217,7 @@ public class MainController : MonoBehaviour {
                         btext = GetComponent<charaste>().ename[EnemyIds[m]] + m + "はスリップクレイドルの魔法を使った！" + "1" + "のダメージ！！";
                     }
                     int b = 0;
+                    b = Random.Range(0, 100);
                     for (int a = 2; a < 6; a++) {
                         if (csoubi[a] == 51) {
                             for (int c = 1; c < 5; c++) {
@@ -1224,7 +1225,6 @@ public class MainController : MonoBehaviour {
                             }
                         }
                     }
-                    b = Random.Range(0, 100);
                     if (b < 50) {
                         cjoutai1 = 3;
                     }
