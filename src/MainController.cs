@@ -1407,6 +1407,8 @@ public class MainController : MonoBehaviour {
         // The reward is not randomised.
         exp[j] = GetComponent<charaste>().exp[k];
         ejoutai1[j] = 0;
+        // The ATK cut of id 55 is set again by battlestart1 only while it is worn.
+        eatkup[j] = 0;
         // Template 25 grows by tensi whole copies of its base. For example, tensi 2 triples its
         // HP.
         if (k == 25) {
