@@ -192,6 +192,9 @@ public class title : MonoBehaviour
                     PlayerPrefs.SetString("sls4", "");
                     PlayerPrefs.SetString("sls5", "");
                     PlayerPrefs.SetString("sls6", "");
+                    // The headers read at Start are gone too, so スタート opens no carry-over screen.
+                    SaveHeaderValues1 = new int[200];
+                    SaveHeaderValues2 = new int[200];
 
                 }
                 if (GUI.Button(new Rect(850 * ScaleX, 450 * ScaleY, 100 * ScaleX, 90 * ScaleY), "キャンセル\ncancel", buttonStyle))
