@@ -281,7 +281,7 @@ public class MainController : MonoBehaviour {
                     if (GUI.Button(new Rect(10 * sw, 650 * sh, 140 * sw, 50 * sh), "一日目から再スタート", buttonStyle)) {
                         storyc[117] = 1;
                         GetComponent<data>().savedate();
-                        SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel("title", 1.5f);
+                        FadeManager.Instance.LoadLevel("title", 1.5f);
                     }
                 }
 

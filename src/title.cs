@@ -156,7 +156,7 @@ public class title : MonoBehaviour
                 if (SaveHeaderValues1[110] == 0 && SaveHeaderValues1[111] == 0 && SaveHeaderValues1[112] == 0 && SaveHeaderValues1[113] == 0 && SaveHeaderValues1[114] == 0 && SaveHeaderValues1[115] == 0 && SaveHeaderValues1[116] == 0 && SaveHeaderValues1[117] == 0 && SaveHeaderValues1[118] == 0)
                 {
                     LoadState = 1;
-                    SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel("main", 1.5f);
+                    FadeManager.Instance.LoadLevel("main", 1.5f);
                 }
             }
             if (GUI.Button(new Rect(650 * ScaleX, 670 * ScaleY, 200 * ScaleX, 90 * ScaleY), "リセット\nreset", buttonStyle))
@@ -166,7 +166,7 @@ public class title : MonoBehaviour
             if (GUI.Button(new Rect(400 * ScaleX, 670 * ScaleY, 200 * ScaleX, 90 * ScaleY), "回想\nScene Recollection", buttonStyle))
             {
                 LoadState = 1;
-                SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel("kaisou", 1.5f);
+                FadeManager.Instance.LoadLevel("kaisou", 1.5f);
             }
 
 
@@ -296,7 +296,7 @@ public class title : MonoBehaviour
 
 
                 LoadState = 1;
-                SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel("main", 1.5f);
+                FadeManager.Instance.LoadLevel("main", 1.5f);
             }
         }
     }
