@@ -163,7 +163,7 @@ public class GalleryMenu : MonoBehaviour
            // An empty string on the current page hides the text button, leaving only the back
            // button to leave the scene.
            if(gameObject.GetComponent<StoryScript>().storytext[storypage] != "")
-               {     if(GUI.Button (new Rect (100f*ScaleX, 610f*ScaleY, 760f*ScaleX, 200f*ScaleY), (string)gameObject.GetComponent<StoryScript>().storytext[storypage], buttonStyle5))
+               {     if(GUI.Button (new Rect (100f*ScaleX, 610f*ScaleY, 760f*ScaleX, 200f*ScaleY), gameObject.GetComponent<StoryScript>().storytext[storypage], buttonStyle5))
                 {
                         AdvanceStory();
                 }

@@ -263,7 +263,7 @@ public class MainController : MonoBehaviour {
                     }
                 }
                 if (GUI.Button(new Rect(10 * sw, 410 * sh, 140 * sw, 50 * sh), "部屋に戻る" + "\n" + "Return room", buttonStyle)) {
-                    GetComponent<MainController>().maptrans(4, 1.325f, 2.75f); menushow = 0; menu = false;
+                    maptrans(4, 1.325f, 2.75f); menushow = 0; menu = false;
                 }
                 if (GUI.Button(new Rect(10 * sw, 470 * sh, 140 * sw, 50 * sh), "セーブ" + "\n" + "save", buttonStyle)) {
                     // menushow 7 only swaps the save button for a confirmation label.
@@ -708,7 +708,7 @@ public class MainController : MonoBehaviour {
                     PlayerObject.GetComponent<mains>().battle = 0;
                     maptrans(9, 2.1f, 4.63f);
                     if (end > 100) {
-                        GetComponent<MainController>().maptrans(30, 0, 0);
+                        maptrans(30, 0, 0);
 
                         eveon(62);
                         end = 117;
@@ -998,7 +998,7 @@ public class MainController : MonoBehaviour {
                 m_particleSystem[27].Play();
                 m_particleSystem[27].transform.position = new Vector3(PlayerObject.transform.position.x, PlayerObject.transform.position.y + 1.5f, 0);
                 CharMp -= GetComponent<charaste>().cskillmp[cmagicon];
-                EnemyHp[m] -= (int)(catk + catkup) * 3;
+                EnemyHp[m] -= (catk + catkup) * 3;
                 btext = btext + GetComponent<charaste>().ename[EnemyIds[m]] + "に攻撃！" + GetComponent<charaste>().cskill[cmagicon] + "!" + ((catk + catkup) * 3) + "のダメージ！！";
             }
             if (cmagicon == 8) {
