@@ -48,9 +48,9 @@ public class GalleryMenu : MonoBehaviour
             if(savethdr2 != "")
             {
                 SaveSections = savethdr2.Split(',');
-                for(int ij = 1; ij < 200; ij++)
+                for(int i = 1; i < 200; i++)
                 {
-                    SceneUnlocked[ij] = int.Parse(SaveSections[ij]) ;
+                    SceneUnlocked[i] = int.Parse(SaveSections[i]) ;
                 }
 
             }

@@ -121,7 +121,7 @@ public class title : MonoBehaviour
                         }
                     }
 
-                    string[] t1 ={"",
+                    string[] names ={"",
 "装備中の装備引継ぎ\nEquipment being equipped"
 ,"消耗品引継ぎ\nConsumables"
 ,"資金引継ぎ\nmoney"
@@ -140,14 +140,11 @@ public class title : MonoBehaviour
                 ,"フォールスター:敵全員に大ダメージ\n消費MP：40\nDamage all enemies"
                 };
 
-                    int h=0;
-                    h = t1.Length;
-
                     // Index 0 is left unused to match the 1-based item numbering. Entries 1–16
                     // fill two pages of eight, and entries 17–19 stay null.
-                    for (int i = 1; i < h; i++)
+                    for (int i = 1; i < names.Length; i++)
                     {
-                        hikituginame[i] = t1[i];
+                        hikituginame[i] = names[i];
                     }
 
 
