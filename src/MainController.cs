@@ -601,86 +601,86 @@ public class MainController : MonoBehaviour {
                 if (btext2 != "全滅しました・・・" && btext2 != "勝利しました！") {
                     if (GUI.Button(new Rect(200 * sw, 410 * sh, 600 * sw, 135 * sh), btext, buttonStyle4)) {
                         btext2 = "";
-                        int toggle = 0;
+                        int found = 0;
                         // Finds the actor whose position equals bturn. Slot bt corresponds to
                         // enemy index bt-1, and defeated enemies (id 0) are passed over.
                         for (int bt = 1; bt < 6; bt++) {
-                            if (toggle == 0 && batno[bt] == bturn) {
+                            if (found == 0 && batno[bt] == bturn) {
                                 // Landing on the player's slot stops the search and clears the log
                                 // so the command buttons take over.
                                 if (bt == 1) {
-                                    toggle = 1;
+                                    found = 1;
                                     btext = "";
                                 }
                                 if (EnemyIds[bt - 1] > 0) {
                                     enemyb(bt - 1);
-                                    toggle = 1;
+                                    found = 1;
                                     bturn += 1;
                                 }
                             }
                         }
                         // Fallback searches look 1, 2 and then 3 positions ahead, so gaps left by
                         // defeated enemies are skipped.
-                        if (toggle == 0) {
+                        if (found == 0) {
                             for (int bt = 1; bt < 6; bt++) {
-                                if (toggle == 0 && batno[bt] == bturn + 1) {
+                                if (found == 0 && batno[bt] == bturn + 1) {
                                     if (bt == 1) {
-                                        toggle = 1;
+                                        found = 1;
                                         bturn += 1;
                                         btext = "";
                                     }
                                     if (EnemyIds[bt - 1] > 0) {
                                         enemyb(bt - 1);
-                                        toggle = 1;
+                                        found = 1;
                                         bturn += 2;
                                     }
                                 }
                             }
                         }
-                        if (toggle == 0) {
+                        if (found == 0) {
                             for (int bt = 1; bt < 6; bt++) {
-                                if (toggle == 0 && batno[bt] == bturn + 2) {
+                                if (found == 0 && batno[bt] == bturn + 2) {
                                     if (bt == 1) {
-                                        toggle = 1;
+                                        found = 1;
                                         bturn += 2;
                                         btext = "";
                                     }
                                     if (EnemyIds[bt - 1] > 0) {
                                         enemyb(bt - 1);
-                                        toggle = 1;
+                                        found = 1;
                                         bturn += 3;
                                     }
                                 }
                             }
                         }
-                        if (toggle == 0) {
+                        if (found == 0) {
                             for (int bt = 1; bt < 6; bt++) {
-                                if (toggle == 0 && batno[bt] == bturn + 3) {
+                                if (found == 0 && batno[bt] == bturn + 3) {
                                     if (bt == 1) {
-                                        toggle = 1;
+                                        found = 1;
                                         bturn += 3;
                                         btext = "";
                                     }
                                     if (EnemyIds[bt - 1] > 0) {
                                         enemyb(bt - 1);
-                                        toggle = 1;
+                                        found = 1;
                                         bturn += 4;
                                     }
                                 }
                             }
                         }
                         // When nothing is found ahead, the round restarts from position 1.
-                        if (toggle == 0) {
+                        if (found == 0) {
                             bturn = 1;
                             for (int bt = 1; bt < 6; bt++) {
-                                if (toggle == 0 && batno[bt] == bturn) {
+                                if (found == 0 && batno[bt] == bturn) {
                                     if (bt == 1) {
-                                        toggle = 1;
+                                        found = 1;
                                         btext = "";
                                     }
                                     if (EnemyIds[bt - 1] > 0) {
                                         enemyb(bt - 1);
-                                        toggle = 1;
+                                        found = 1;
                                         bturn += 1;
                                     }
                                 }
@@ -1064,7 +1064,7 @@ public class MainController : MonoBehaviour {
     /// Runs one enemy action for slot m. Its status ticks first and may take away the action.
     /// </summary>
     public void enemyb(int m) {
-        int i = 0;
+        int stuck = 0;
         if (ejoutai1[m] == 1) {
             // Status 1 damages the enemy by the player's ATK each turn and expires when its
             // counter reaches 0.
@@ -1087,13 +1087,13 @@ public class MainController : MonoBehaviour {
             ejoutait[m]--;
             if (ejoutait[m] <= 0) { ejoutai1[m] = 0; }
             // While bound, an enemy has a 50% chance to skip its action.
-            if (Random.Range(0, 100) < 50) { i = 1; }
+            if (Random.Range(0, 100) < 50) { stuck = 1; }
         }
 
-        if (i == 1) {
+        if (stuck == 1) {
             btext = GetComponent<charaste>().ename[EnemyIds[m]] + "は動けない！";
         }
-        if (i == 0) {
+        if (stuck == 0) {
             // Enemy ids below 20 use a plain attack: ATK minus the player's DEF, with at least 1
             // damage.
             if (EnemyIds[m] < 20) {
@@ -1393,17 +1393,17 @@ public class MainController : MonoBehaviour {
     }
     /// <summary>
     /// Fills enemy slot j from template k. Templates below 20 get a random 10-90% boost. For
-    /// example, ehp 40 with i=5 gives 60.
+    /// example, ehp 40 with a boost of 5 gives 60.
     /// </summary>
     public void enemyste(int j, int k) {
-        int i = 0;
-        i = Random.Range(1, 10);
+        int boost = 0;
+        boost = Random.Range(1, 10);
         if (k >= 20) {
-            i = 0;
+            boost = 0;
         }
-        EnemyHp[j] = GetComponent<charaste>().ehp[k] + (int)(GetComponent<charaste>().ehp[k] * i * 0.1f);
-        eatk[j] = GetComponent<charaste>().eatk[k] + (int)(GetComponent<charaste>().eatk[k] * i * 0.1f);
-        espd[j] = GetComponent<charaste>().espd[k] + (int)(GetComponent<charaste>().espd[k] * i * 0.1f);
+        EnemyHp[j] = GetComponent<charaste>().ehp[k] + (int)(GetComponent<charaste>().ehp[k] * boost * 0.1f);
+        eatk[j] = GetComponent<charaste>().eatk[k] + (int)(GetComponent<charaste>().eatk[k] * boost * 0.1f);
+        espd[j] = GetComponent<charaste>().espd[k] + (int)(GetComponent<charaste>().espd[k] * boost * 0.1f);
         // The reward is not randomised.
         exp[j] = GetComponent<charaste>().exp[k];
         ejoutai1[j] = 0;
